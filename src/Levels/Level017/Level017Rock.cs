@@ -1,0 +1,8 @@
+using Game.Behaviours;
+
+namespace Game.Levels.Level017
+{
+    public class Level017Rock : DragBehaviour
+    {
+    }
+}
