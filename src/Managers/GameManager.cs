@@ -188,7 +188,7 @@ namespace Game.Managers {
 
         public void ContinuePlaying() {
             for (int i = 0; i < maxLevelId; ++i) {
-                if (levels[i].state == LevelData.State.Locked) {
+                if (levels[i].state == LevelData.State.Closed) {
                     OnLoadLevel(new LoadLevelEvent{level=levels[i - 1]});
                     return;
                 }

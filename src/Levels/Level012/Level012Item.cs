@@ -22,7 +22,7 @@ namespace Game.Levels.Level012
             {
                 enabled = false;
 
-                AudioManager.Instance.PlaySound(onPickSound, pitch: Random.RandomRange(0.8f, 1f));
+                AudioManager.Instance.PlaySound(onPickSound, 1f, Random.RandomRange(0.8f, 1f));
                 
                 _transform.DOLocalMove(targetPosition, 1).OnComplete(() =>
                 {

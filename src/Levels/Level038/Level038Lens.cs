@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Game.Components;
 using Game.Managers;
-using Game.Managers.Cache;
 using Game.UI.Inventory;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using Game.Behaviours;
 using DG.Tweening;
-using Game.Managers.Cache;
 using UnityEngine;
 
 namespace Game.Levels.Level041
