@@ -1,7 +1,6 @@
 using Game.Helpers;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests {
     public class ComponentTests {

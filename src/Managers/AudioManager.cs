@@ -326,6 +326,7 @@ namespace Game.Managers
 				_soundControllers.Add(controller);
 			}
 			controller.SetAudioData(audioData);
+			controller.SetMute(GetSoundState().Equals(State.Muted));
 			return controller;
 		}
 
