@@ -54,9 +54,16 @@ namespace Game.Host {
             Driver.Settle();
         }
 
+        /// <summary>An object under its parent, whose components wake as they are added when the parent is active.</summary>
         public static GameObject Obj(string name, Transform parent, params Type[] components) {
-            var obj = new GameObject(name, components);
+            var rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
+            var obj = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
             obj.transform.SetParent(parent, false);
+            foreach (var type in components) {
+                if (type != typeof(RectTransform)) {
+                    obj.AddComponent(type);
+                }
+            }
             return obj;
         }
 

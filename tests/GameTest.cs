@@ -58,7 +58,7 @@ namespace Game.Tests {
         }
 
         /// <summary>Loads a level the way a level button does.</summary>
-        protected static void Load(int id) {
+        public static void Load(int id) {
             EventsManager.Instance.TriggerEvent(new LoadLevelEvent { level = GameManager.Instance.GetLevelData(id) });
             Driver.Settle();
         }
