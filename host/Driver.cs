@@ -37,22 +37,22 @@ namespace Game.Host {
             return Camera.main.WorldToScreenPoint(world);
         }
 
-        public static void Press(GameObject target, Vector3 world) {
-            Runner.PointerDown(target, ScreenPoint(world));
+        public static void Press(GameObject target, Vector3 world, int finger = 0) {
+            Runner.PointerDown(target, ScreenPoint(world), finger);
             Runner.Frame();
         }
 
         /// <summary>Moves the pressed pointer in a straight line, one drag event a frame.</summary>
-        public static void Move(Vector3 from, Vector3 to, float seconds) {
+        public static void Move(Vector3 from, Vector3 to, float seconds, int finger = 0) {
             var frames = Mathf.Max(1f, Mathf.RoundToInt(seconds / Time.frameStep));
             for (var frame = 1; frame <= frames; frame++) {
-                Runner.PointerDrag(ScreenPoint(Vector3.Lerp(from, to, frame / frames)));
+                Runner.PointerDrag(ScreenPoint(Vector3.Lerp(from, to, frame / frames)), finger);
                 Runner.Frame();
             }
         }
 
-        public static void Release(Vector3 world, bool overTarget) {
-            Runner.PointerUp(ScreenPoint(world), overTarget);
+        public static void Release(Vector3 world, bool overTarget, int finger = 0) {
+            Runner.PointerUp(ScreenPoint(world), overTarget, finger);
             Runner.Frame();
         }
 

@@ -60,7 +60,7 @@ namespace Game.Host {
             var obj = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
             obj.transform.SetParent(parent, false);
             foreach (var type in components) {
-                if (type != typeof(RectTransform)) {
+                if (!typeof(Transform).IsAssignableFrom(type)) {
                     obj.AddComponent(type);
                 }
             }

@@ -65,6 +65,12 @@ namespace Game.Tests {
 
         protected static LevelController Current { get { return GameManager.Instance.GetCurrentLevelController(); } }
 
+        /// <summary>The level is saved Completed and its doors have slid open.</summary>
+        protected static void Solved(int id) {
+            Assert.Equal(LevelData.State.Completed, StateOf(id));
+            Assert.True(Current.doorLeft.localPosition.x < -1.6f && Current.doorRight.localPosition.x > 1.6f);
+        }
+
         protected static LevelData.State StateOf(int id) {
             return GameManager.Instance.GetLevelData(id).state;
         }

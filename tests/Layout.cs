@@ -52,6 +52,30 @@ namespace Game.Tests {
             Driver.Tap("Gates");
         }
 
+        /// <summary>Drags the object by an offset from its centre; the release counts as over it when it still is.</summary>
+        public static void Drag(string name, float dx, float dy, float seconds = 0.5f) {
+            var target = Driver.Find(name);
+            var from = target.transform.position;
+            Driver.Drag(target, from, from + new Vector3(dx, dy), seconds);
+        }
+
+        /// <summary>Presses at a radius from the object's centre and drags round it from one angle to another,
+        /// one drag event a frame; holds there, then releases.</summary>
+        public static void Spin(string name, float from, float to, float seconds, float hold = 0f, float radius = 1f) {
+            var target = Driver.Find(name);
+            var centre = target.transform.position;
+            System.Func<float, Vector3> at = angle => centre + new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad)) * radius;
+            Driver.Press(target, at(from));
+            var frames = Mathf.RoundToInt(seconds / Time.frameStep);
+            for (var frame = 1; frame <= frames; frame++) {
+                Runner.PointerDrag(Driver.ScreenPoint(at(from + (to - from) * frame / frames)));
+                Runner.Frame();
+            }
+            Driver.Wait(hold);
+            Driver.Release(at(to), false);
+            Driver.Settle();
+        }
+
         /// <summary>The live copy of an object of the loaded level.</summary>
         public static T Live<T>(string name) {
             return Driver.Find(name).GetComponent<T>();

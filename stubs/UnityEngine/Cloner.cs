@@ -123,7 +123,7 @@ namespace UnityEngine {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (var t = type; t != null && t != typeof(Object) && t != typeof(object) && t != typeof(ValueType); t = t.BaseType) {
                 foreach (var field in t.GetFields(flags)) {
-                    if (!field.IsInitOnly && (field.Attributes & FieldAttributes.NotSerialized) == 0 && (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
+                    if (!field.IsInitOnly && (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
                         && Serializable(field.FieldType)) {
                         list.Add(field);
                     }

@@ -72,10 +72,14 @@ namespace UnityEngine {
         private static HashSet<long> _overlaps = new HashSet<long>();
         private static bool _deferWake;
         private static double _fixedAccumulator;
-        private static GameObject _pointerTarget;
-        private static GameObject _pressed;
-        private static GameObject _dragged;
-        private static PointerEventData _pointerData;
+        private static readonly Dictionary<int, Pointer> _pointers = new Dictionary<int, Pointer>();
+
+        private sealed class Pointer {
+            public GameObject target;
+            public GameObject pressed;
+            public GameObject dragged;
+            public PointerEventData data;
+        }
 
         /// <summary>Exceptions that the game's code threw; Unity logs them and goes on, and so does this loop.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -123,42 +127,44 @@ namespace UnityEngine {
             Input._pressed.Add(key);
         }
 
-        /// <summary>A press on the object, as the event system delivers it after its raycast hit that object.</summary>
-        public static void PointerDown(GameObject target, Vector2 screenPosition) {
+        /// <summary>A press on the object, as the event system delivers it after its raycast hit that object;
+        /// each finger has its own pointer id.</summary>
+        public static void PointerDown(GameObject target, Vector2 screenPosition, int pointerId = 0) {
             _pointerEvents.Add(() => {
-                _pointerTarget = null;
+                _pointers.Remove(pointerId);
                 if (!Hittable(target)) {
                     return;
                 }
-                _pointerTarget = target;
-                _pointerData = new PointerEventData { position = screenPosition };
-                _pressed = FindHandler<IPointerDownHandler>(target) ?? FindHandler<IPointerClickHandler>(target);
-                _dragged = FindHandler<IDragHandler>(target);
-                Execute<IPointerDownHandler>(_pressed, handler => handler.OnPointerDown(_pointerData));
+                var pointer = new Pointer { target = target, data = new PointerEventData { position = screenPosition } };
+                pointer.pressed = FindHandler<IPointerDownHandler>(target) ?? FindHandler<IPointerClickHandler>(target);
+                pointer.dragged = FindHandler<IDragHandler>(target);
+                _pointers[pointerId] = pointer;
+                Execute<IPointerDownHandler>(pointer.pressed, handler => handler.OnPointerDown(pointer.data));
             });
         }
 
-        public static void PointerDrag(Vector2 screenPosition) {
+        public static void PointerDrag(Vector2 screenPosition, int pointerId = 0) {
             _pointerEvents.Add(() => {
-                if (_pointerTarget != null) {
-                    _pointerData.position = screenPosition;
-                    Execute<IDragHandler>(_dragged, handler => handler.OnDrag(_pointerData));
+                Pointer pointer;
+                if (_pointers.TryGetValue(pointerId, out pointer)) {
+                    pointer.data.position = screenPosition;
+                    Execute<IDragHandler>(pointer.dragged, handler => handler.OnDrag(pointer.data));
                 }
             });
         }
 
         /// <summary>Ends the press; a click follows only when the pointer is released over the pressed object.</summary>
-        public static void PointerUp(Vector2 screenPosition, bool overTarget) {
+        public static void PointerUp(Vector2 screenPosition, bool overTarget, int pointerId = 0) {
             _pointerEvents.Add(() => {
-                if (_pointerTarget == null) {
+                Pointer pointer;
+                if (!_pointers.TryGetValue(pointerId, out pointer)) {
                     return;
                 }
-                var target = _pointerTarget;
-                _pointerTarget = null;
-                _pointerData.position = screenPosition;
-                Execute<IPointerUpHandler>(_pressed, handler => handler.OnPointerUp(_pointerData));
-                if (overTarget && Hittable(target) && _pressed != null && FindHandler<IPointerClickHandler>(target) == _pressed) {
-                    Execute<IPointerClickHandler>(_pressed, handler => handler.OnPointerClick(_pointerData));
+                _pointers.Remove(pointerId);
+                pointer.data.position = screenPosition;
+                Execute<IPointerUpHandler>(pointer.pressed, handler => handler.OnPointerUp(pointer.data));
+                if (overTarget && Hittable(pointer.target) && pointer.pressed != null && FindHandler<IPointerClickHandler>(pointer.target) == pointer.pressed) {
+                    Execute<IPointerClickHandler>(pointer.pressed, handler => handler.OnPointerClick(pointer.data));
                 }
             });
         }
@@ -284,7 +290,7 @@ namespace UnityEngine {
             _pointerEvents.Clear();
             _resources.Clear();
             _overlaps.Clear();
-            _pointerTarget = null;
+            _pointers.Clear();
             _fixedAccumulator = 0;
             Time._time = 0;
             Time._frameCount = 0;
