@@ -82,8 +82,8 @@ namespace Game.Host {
 
         /// <summary>A world object with a blank sprite and a box collider, where a prefab has its art.</summary>
         public static GameObject Piece(string name, Transform parent, float x, float y, params Type[] components) {
-            var types = new List<Type>(components);
-            types.InsertRange(0, new[] { typeof(SpriteRenderer), typeof(BoxCollider2D) });
+            var types = new List<Type> { typeof(SpriteRenderer), typeof(BoxCollider2D) };
+            types.AddRange(Array.FindAll(components, type => !types.Contains(type)));
             var obj = Obj(name, parent, types.ToArray());
             obj.transform.localPosition = new Vector3(x, y, 0f);
             obj.GetComponent<SpriteRenderer>().sprite = Blank(name);

@@ -51,7 +51,7 @@ namespace Game.Tests {
             return Driver.Text(Driver.Find(name));
         }
 
-        protected static void Tap(string name) {
+        public static void Tap(string name) {
             var target = Driver.Find(name);
             Assert.True(target != null, "no active object " + name);
             Driver.Tap(target);

@@ -60,20 +60,29 @@ namespace Game.Tests {
         }
 
         /// <summary>Presses at a radius from the object's centre and drags round it from one angle to another,
-        /// one drag event a frame; holds there, then releases.</summary>
-        public static void Spin(string name, float from, float to, float seconds, float hold = 0f, float radius = 1f) {
+        /// one drag event a frame; holds there, then releases unless another finger is to join.</summary>
+        public static void Spin(string name, float from, float to, float seconds, float hold = 0f, int finger = 0, bool release = true) {
             var target = Driver.Find(name);
             var centre = target.transform.position;
-            System.Func<float, Vector3> at = angle => centre + new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad)) * radius;
-            Driver.Press(target, at(from));
+            System.Func<float, Vector3> at = angle => centre + new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
+            Driver.Press(target, at(from), finger);
             var frames = Mathf.RoundToInt(seconds / Time.frameStep);
             for (var frame = 1; frame <= frames; frame++) {
-                Runner.PointerDrag(Driver.ScreenPoint(at(from + (to - from) * frame / frames)));
+                Runner.PointerDrag(Driver.ScreenPoint(at(from + (to - from) * frame / frames)), finger);
                 Runner.Frame();
             }
             Driver.Wait(hold);
-            Driver.Release(at(to), false);
-            Driver.Settle();
+            if (release) {
+                Driver.Release(at(to), false, finger);
+                Driver.Settle();
+            }
+        }
+
+        /// <summary>Types a code on the level's keyboard.</summary>
+        public static void Type(string code) {
+            foreach (var key in code) {
+                GameTest.Tap("Key" + key);
+            }
         }
 
         /// <summary>The live copy of an object of the loaded level.</summary>
