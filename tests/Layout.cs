@@ -29,6 +29,11 @@ namespace Game.Tests {
             return Scene.Piece(name, parent, x, y, types);
         }
 
+        /// <summary>A button on a world object, whose click calls what the scene file wires to it.</summary>
+        public static void OnClick(Component target, UnityEngine.Events.UnityAction call) {
+            target.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(call);
+        }
+
         /// <summary>A KeyboardLoader with the keyboard prefab: keys Key0-Key9, KeyErase, KeyClose and a Display.</summary>
         public KeyboardLoader Keyboard(string code) {
             var keyboard = Scene.Piece("Keyboard", Scene.Prefabs, 0f, 0f, typeof(KeyboardController)).GetComponent<KeyboardController>();

@@ -9,12 +9,12 @@ namespace DG.Tweening {
 
         public static Tweener Vector(object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end) {
             var start = Vector3.zero;
-            return DOTween.To(target, duration, () => start = get(), t => set(start + (end - start) * t));
+            return DOTween.To(target, duration, () => start = get(), t => set(t == 1f ? end : start + (end - start) * t));
         }
 
         public static Tweener Float(object target, float duration, Func<float> get, Action<float> set, float end) {
             var start = 0f;
-            return DOTween.To(target, duration, () => start = get(), t => set(start + (end - start) * t));
+            return DOTween.To(target, duration, () => start = get(), t => set(t == 1f ? end : start + (end - start) * t));
         }
 
         public static Tweener Axis(Transform target, float duration, int axis, bool local, float end) {

@@ -74,7 +74,7 @@ namespace DG.Tweening {
             }
             _elapsed = Math.Min(_elapsed + deltaTime, _duration);
             var t = _duration > 0f ? _elapsed / _duration : 1f;
-            Apply(DOTween.Evaluate(this, t));
+            Apply(t >= 1f ? 1f : DOTween.Evaluate(this, t));
             if (_onUpdate != null) {
                 _onUpdate();
             }

@@ -16,6 +16,7 @@ namespace UnityEngine {
             foreach (var pair in map) {
                 if (pair.Key is Component && !(pair.Key is Transform && !(pair.Key is RectTransform))) {
                     CopySerialized(pair.Key, pair.Value, map);
+                    FillDefaults(pair.Value, 0);
                 }
             }
             clone.name = source.name + "(Clone)";
@@ -110,6 +111,14 @@ namespace UnityEngine {
                 }
                 if (value != null && IsCustom(type) && !type.IsValueType && depth < 7) {
                     FillDefaults(value, depth + 1);
+                }
+                var items = value as IList;
+                if (items != null && depth < 7) {
+                    foreach (var item in items) {
+                        if (item != null && IsCustom(item.GetType()) && !item.GetType().IsValueType) {
+                            FillDefaults(item, depth + 1);
+                        }
+                    }
                 }
             }
         }
