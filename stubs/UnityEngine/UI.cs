@@ -33,19 +33,26 @@ namespace UnityEngine.Events {
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>A call that the scene stores: its target is remapped when the hierarchy is instantiated.</summary>
+    /// <summary>A call that the scene stores, with no argument or one static argument (an object or a bool);
+    /// its target and object argument are remapped when the hierarchy is instantiated.</summary>
     [Serializable]
     public class PersistentCall {
         public UnityEngine.Object target;
         public string methodName;
+        public int argumentCount;
         public UnityEngine.Object argument;
-        public bool hasArgument;
+        public bool boolArgument;
 
         internal void Invoke() {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public;
             foreach (var method in target.GetType().GetMethods(flags)) {
-                if (method.Name == methodName && method.GetParameters().Length == (hasArgument ? 1 : 0)) {
-                    method.Invoke(target, hasArgument ? new object[] { argument } : null);
+                var parameters = method.GetParameters();
+                if (method.Name == methodName && parameters.Length == argumentCount) {
+                    object value = argument;
+                    if (argumentCount == 1 && parameters[0].ParameterType == typeof(bool)) {
+                        value = boolArgument;
+                    }
+                    method.Invoke(target, argumentCount == 1 ? new[] { value } : null);
                     return;
                 }
             }
@@ -68,7 +75,11 @@ namespace UnityEngine.Events {
         }
 
         public void AddPersistentListener<T>(UnityAction<T> call, T argument) where T : UnityEngine.Object {
-            m_PersistentCalls.Add(new PersistentCall { target = (UnityEngine.Object) call.Target, methodName = call.Method.Name, argument = argument, hasArgument = true });
+            m_PersistentCalls.Add(new PersistentCall { target = (UnityEngine.Object) call.Target, methodName = call.Method.Name, argumentCount = 1, argument = argument });
+        }
+
+        public void AddPersistentListener(UnityAction<bool> call, bool argument) {
+            m_PersistentCalls.Add(new PersistentCall { target = (UnityEngine.Object) call.Target, methodName = call.Method.Name, argumentCount = 1, boolArgument = argument });
         }
 
         public void Invoke() {
