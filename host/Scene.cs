@@ -328,6 +328,7 @@ namespace Game.Host {
             gates.hintLabel = Ui("Hint", gates.gateBottom, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
             gates.continueLabel = Label("ContinueLabel", gates.gateBottom, "TapToContinue").gameObject;
             gates.continuePointer = Ui("ContinuePointer", gates.gateBottom, typeof(Image));
+            UiButton("PrevHint", gates.gateBottom, null, gates.PrevHint);
             gates.hints = new[] { "Hint00", "Hint01", "Hint02", "Hint03", "Hint04", "Hint05" };
             return gates.gameObject;
         }

@@ -80,6 +80,9 @@ namespace Game.Tests {
             Assert.NotNull(Find("Level007/Corridor"));
             Assert.StartsWith("Hint: Some items in the inventory", Text("Gates/GateBottom/Hint"));
             Assert.True(Shown("Gates/GateBottom/ContinueLabel"));
+            Tap("PrevHint");
+            Tap("PrevHint");
+            Assert.StartsWith("Hint: Did you like the game?", Text("Gates/GateBottom/Hint"));
             Tap("Gates");
             Assert.False(Shown("Gates/GateTop"));
             Assert.DoesNotContain("ad: interstitial shown", Output.ToString());
