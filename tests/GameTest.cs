@@ -71,6 +71,10 @@ namespace Game.Tests {
             Assert.True(Current.doorLeft.localPosition.x < -1.6f && Current.doorRight.localPosition.x > 1.6f);
         }
 
+        protected static void Unsolved(int id) {
+            Assert.Equal(LevelData.State.Closed, StateOf(id));
+        }
+
         protected static LevelData.State StateOf(int id) {
             return GameManager.Instance.GetLevelData(id).state;
         }

@@ -55,7 +55,7 @@ namespace Game.Tests {
 
             Tap("Inventory/Cell4");
             Tap("Lock");
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(12));
+            Unsolved(12);
             Assert.NotNull(Cell(4).GetEntity());
 
             Tap("Inventory/Cell1");
@@ -107,7 +107,7 @@ namespace Game.Tests {
             Assert.Equal("ERROR", keyboard.textMesh.text);
             Driver.Settle();
             Assert.Equal("", keyboard.textMesh.text);
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(56));
+            Unsolved(56);
 
             foreach (var key in "1234") {
                 Tap("Key" + key);

@@ -29,6 +29,17 @@ namespace Game.Tests {
             return Scene.Piece(name, parent, x, y, types);
         }
 
+        /// <summary>An object that the prefab holds inactive.</summary>
+        public static T Hidden<T>(T component) where T : Component {
+            component.gameObject.SetActive(false);
+            return component;
+        }
+
+        public static GameObject Hidden(GameObject obj) {
+            obj.SetActive(false);
+            return obj;
+        }
+
         /// <summary>A button on a world object, whose click calls what the scene file wires to it.</summary>
         public static void OnClick(Component target, UnityEngine.Events.UnityAction call) {
             target.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(call);

@@ -86,7 +86,7 @@ namespace Game.Tests {
             l.Add<Level005Lock>("Lock", 1.5f, 0f).entities = new[] { key };
             l.Load();
             Tap("Lock");
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(5));
+            Unsolved(5);
             Drag("Picture", 0f, -2f);
             Assert.True(Find("Scratches"));
             Tap("Key");
@@ -119,7 +119,7 @@ namespace Game.Tests {
             Tap("Door");
             Drag("CurtainLeft", -1f, 0f);
             Tap("Door");
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(7));
+            Unsolved(7);
             Drag("CurtainRight", 1f, 0f);
             Tap("Door");
             Solved(7);
@@ -163,7 +163,7 @@ namespace Game.Tests {
             Tap("Inventory/Cell1");
             Tap("Inventory/Cell0");
             Tap("Tree");
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(9));
+            Unsolved(9);
             Drag("Spears", 0f, -1.5f);
             Tap("Tree");
             Solved(9);
@@ -201,7 +201,7 @@ namespace Game.Tests {
             var left = Find("Ring0");
             var right = Find("Ring1");
             Driver.Drag(left, left.transform.position, left.transform.position + Vector3.down * 2f);
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(10));
+            Unsolved(10);
             Driver.Press(left, left.transform.position);
             Driver.Move(left.transform.position, left.transform.position + Vector3.down * 2f, 0.3f);
             Driver.Press(right, right.transform.position, 1);

@@ -20,10 +20,6 @@ using static Game.Tests.Layout;
 namespace Game.Tests {
     /// <summary>Job 17, levels 11-20.</summary>
     public class Levels11Tests : GameTest {
-        private static void Unsolved(int id) {
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(id));
-        }
-
         /// <summary>A key that the lock takes, as the levels whose scripts never complete them hold.</summary>
         private static Entity KeyAndLock(Layout l, Transform keyParent) {
             var key = l.Add<Entity>("Key", keyParent, -2f, -2f);

@@ -20,10 +20,6 @@ using Level021Controller = Game.Levels.Level021.Level021Controller;
 namespace Game.Tests {
     /// <summary>Job 17, levels 21-30.</summary>
     public class Levels21Tests : GameTest {
-        private static void Unsolved(int id) {
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(id));
-        }
-
         [Fact]
         public void Level021() {
             var l = new Layout(21);

@@ -20,15 +20,6 @@ using Direction = Game.Levels.Level040.Level040Cell.Direction;
 namespace Game.Tests {
     /// <summary>Job 17, levels 31-36 and 38-40 (37 has no scripts of its own).</summary>
     public class Levels31Tests : GameTest {
-        private static void Unsolved(int id) {
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(id));
-        }
-
-        private static GameObject Hidden(GameObject obj) {
-            obj.SetActive(false);
-            return obj;
-        }
-
         [Fact]
         public void Level031() {
             var l = new Layout(31);

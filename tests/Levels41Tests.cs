@@ -20,15 +20,6 @@ using static Game.Tests.Layout;
 namespace Game.Tests {
     /// <summary>Job 17, levels 41-50.</summary>
     public class Levels41Tests : GameTest {
-        private static void Unsolved(int id) {
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(id));
-        }
-
-        private static T Hidden<T>(T component) where T : Component {
-            component.gameObject.SetActive(false);
-            return component;
-        }
-
         [Fact]
         public void Level041() {
             var l = new Layout(41);

@@ -19,15 +19,6 @@ using static Game.Tests.Layout;
 namespace Game.Tests {
     /// <summary>Job 17, levels 51-58 and 60 (59 has no scripts of its own).</summary>
     public class Levels51Tests : GameTest {
-        private static void Unsolved(int id) {
-            Assert.Equal(Data.LevelData.State.Closed, StateOf(id));
-        }
-
-        private static T Hidden<T>(T component) where T : Component {
-            component.gameObject.SetActive(false);
-            return component;
-        }
-
         [Fact]
         public void Level051() {
             var l = new Layout(51);
