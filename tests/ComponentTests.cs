@@ -67,6 +67,24 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void RotateBehaviourTurnsOnlyItsWayAndWithinItsLimits() {
+            var l = new Layout(6);
+            var ball = l.Add<Levels.Level006.Level006Ball>("Ball", 0f, -1f);
+            ball.path = new[] { ball.transform, l.Add<Transform>("End", 1f, -1f) };
+            var circle = l.Add<Levels.Level006.Level006Circle>("Circle", 0f, 0f);
+            circle.ball = ball;
+            circle.direction = Behaviours.RotateBehaviour.Direction.Clockwise;
+            circle.limitRotation = true;
+            circle.limitMin = -30f;
+            circle.limitMax = 30f;
+            l.Load();
+            Layout.Spin("Circle", 90f, 130f, 0.3f);
+            Assert.Equal(0f, Layout.Live<Transform>("Circle").localEulerAngles.z, 2);
+            Layout.Spin("Circle", 90f, 30f, 0.3f);
+            Assert.Equal(330f, Layout.Live<Transform>("Circle").localEulerAngles.z, 1);
+        }
+
+        [Fact]
         public void AngleToDirectionMapsEachQuarterToItsSwipe() {
             Assert.Equal(MathHelper.SwipeDirection.DOWN, MathHelper.AngleToDirection(90f));
             Assert.Equal(MathHelper.SwipeDirection.RIGHT, MathHelper.AngleToDirection(180f));

@@ -85,6 +85,7 @@ namespace Game.Tests {
             Assert.StartsWith("Hint: Did you like the game?", Text("Gates/GateBottom/Hint"));
             Tap("Gates");
             Assert.False(Shown("Gates/GateTop"));
+            Load(10);
             Assert.DoesNotContain("ad: interstitial shown", Output.ToString());
             Load(20);
             Assert.Contains("ad: interstitial shown", Output.ToString());

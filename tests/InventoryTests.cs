@@ -104,6 +104,9 @@ namespace Game.Tests {
             Driver.Press(last, last.transform.position);
             Driver.Release(last.transform.position, true);
             Driver.Wait(1.2f);
+            last = Find("Key1");
+            Driver.Press(last, last.transform.position);
+            Driver.Release(last.transform.position, true);
             Assert.Equal("ERROR", keyboard.textMesh.text);
             Driver.Settle();
             Assert.Equal("", keyboard.textMesh.text);
