@@ -7,7 +7,7 @@ namespace UnityEngine {
     using System.IO.Compression;
 
     public enum KeyCode {
-        None, Space, Escape
+        Space, Escape
     }
 
     public enum SystemLanguage {
@@ -26,7 +26,6 @@ namespace UnityEngine {
         public static float time { get { return (float) _time; } }
         public static float deltaTime { get { return _inFixedStep ? fixedDeltaTime : _deltaTime; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static int frameCount { get { return _frameCount; } }
     }
 
     public static class Input {
@@ -160,10 +159,6 @@ namespace UnityEngine {
 
         public static void SetInt(string key, int value) {
             Values[key] = value;
-        }
-
-        public static void DeleteAll() {
-            Values.Clear();
         }
 
         public static void Save() {

@@ -79,10 +79,6 @@ namespace UnityEngine {
             }
         }
 
-        public static float Distance(Vector3 a, Vector3 b) {
-            return (a - b).magnitude;
-        }
-
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
             t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
@@ -184,8 +180,6 @@ namespace UnityEngine {
         public float m10, m11, m12, m13;
         public float m20, m21, m22, m23;
         public float m30, m31, m32, m33;
-
-        public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; } }
 
         public float this[int row, int column] {
             get {
@@ -322,7 +316,6 @@ namespace UnityEngine {
         }
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
@@ -400,11 +393,7 @@ namespace UnityEngine {
     }
 
     public static class Random {
-        private static System.Random _random = new System.Random();
-
-        public static void InitState(int seed) {
-            _random = new System.Random(seed);
-        }
+        private static readonly System.Random _random = new System.Random();
 
         public static float Range(float min, float max) {
             return min + (float) (_random.Next() / (double) (int.MaxValue - 1)) * (max - min);

@@ -115,7 +115,6 @@ namespace UnityEngine {
         }
 
         public Transform transform { get { return _transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _activeSelf; } }
 
         public bool activeInHierarchy {
@@ -162,16 +161,6 @@ namespace UnityEngine {
 
         public T GetComponent<T>() {
             return (T) (object) GetComponent(typeof(T));
-        }
-
-        public T[] GetComponents<T>() {
-            var list = new List<T>();
-            foreach (var component in _components) {
-                if (component is T match && !component._destroyed) {
-                    list.Add(match);
-                }
-            }
-            return list.ToArray();
         }
 
         public static GameObject Find(string name) {

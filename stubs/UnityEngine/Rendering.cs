@@ -58,15 +58,6 @@ namespace UnityEngine {
     public class Material : Object {
         private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 
-        public Material() {}
-
-        public Material(Material source) {
-            name = source.name;
-            foreach (var pair in source._properties) {
-                _properties[pair.Key] = pair.Value;
-            }
-        }
-
         public void SetFloat(string property, float value) { _properties[property] = value; }
         public float GetFloat(string property) { object value; return _properties.TryGetValue(property, out value) ? (float) value : 0f; }
         public void SetTexture(string property, Texture value) { _properties[property] = value; }
@@ -91,21 +82,17 @@ namespace UnityEngine {
     public class Renderer : Component {
         [SerializeField]
         private bool m_Enabled = true;
-        [SerializeField]
-        private Material m_Material;
-        private Material _instance;
+        private Material _material;
         private readonly MaterialPropertyBlock _block = new MaterialPropertyBlock();
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; _instance = null; } }
-
-        /// <summary>As in Unity, the renderer's own copy of its material, made at first use.</summary>
+        /// <summary>The renderer's own material, made at first use.</summary>
         public Material material {
             get {
-                if (_instance == null) {
-                    _instance = m_Material != null ? new Material(m_Material) : new Material();
+                if (_material == null) {
+                    _material = new Material();
                 }
-                return _instance;
+                return _material;
             }
         }
 
@@ -162,9 +149,7 @@ namespace UnityEngine {
     }
 
     public class ParticleSystem : Component {
-        private bool _playing;
-
-        public bool isPlaying { get { return _playing; } }
+        internal bool _playing;
 
         public void Play() {
             _playing = true;
