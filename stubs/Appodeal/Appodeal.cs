@@ -1,5 +1,5 @@
 // Stand-in for the Appodeal ad service (AppodealAds.Unity.Api): no ads are fetched or shown. initialize
-// marks the requested ad types loaded; a banner listener hears onBannerLoaded once a banner is loaded;
+// marks the requested ad types loaded; setBannerCallbacks calls onBannerLoaded when a banner is loaded;
 // show prints which ad would be shown.
 namespace AppodealAds.Unity.Api {
     using System;
@@ -11,20 +11,15 @@ namespace AppodealAds.Unity.Api {
         public const int REWARDED_VIDEO = 4;
 
         private static int _loaded;
-        private static IBannerAdListener _bannerListener;
 
         public static void disableLocationPermissionCheck() {}
 
         public static void initialize(string appKey, int adTypes) {
             _loaded = adTypes;
             Console.WriteLine("ads: initialised");
-            if (_bannerListener != null && isLoaded(BANNER)) {
-                _bannerListener.onBannerLoaded();
-            }
         }
 
         public static void setBannerCallbacks(IBannerAdListener listener) {
-            _bannerListener = listener;
             if (isLoaded(BANNER)) {
                 listener.onBannerLoaded();
             }
