@@ -85,6 +85,8 @@ namespace Game.Tests {
             var panel = Find("Panel");
             Assert.Equal("1234", keyboard.validPassword);
             Assert.Equal(15f, keyboard.transform.localPosition.y);
+            Tap("Key4");
+            Assert.True(string.IsNullOrEmpty(keyboard.textMesh.text));
             Tap("Panel");
             Assert.Equal(0f, keyboard.transform.localPosition.y);
             Assert.False(Runner.Hittable(panel));

@@ -75,12 +75,12 @@ namespace Game.Tests {
             Driver.Drag(target, from, from + new Vector3(dx, dy), seconds);
         }
 
-        /// <summary>Presses at a radius from the object's centre and drags round it from one angle to another,
+        /// <summary>Presses inside the object's 1x1 box, 0.4 from its centre, and drags round it from one angle to another,
         /// one drag event a frame; holds there, then releases unless another finger is to join.</summary>
         public static void Spin(string name, float from, float to, float seconds, float hold = 0f, int finger = 0, bool release = true) {
             var target = Driver.Find(name);
             var centre = target.transform.position;
-            System.Func<float, Vector3> at = angle => centre + new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
+            System.Func<float, Vector3> at = angle => centre + 0.4f * new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
             Driver.Press(target, at(from), finger);
             var frames = Mathf.RoundToInt(seconds / Time.frameStep);
             for (var frame = 1; frame <= frames; frame++) {

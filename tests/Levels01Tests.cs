@@ -60,7 +60,8 @@ namespace Game.Tests {
             Assert.True(Find("Level003Use"));
             Tap("Holder");
             Assert.True(Find("Level003Drag"));
-            Driver.Drag(Find("Handle"), new Vector2(1f, 2.4f), new Vector2(0f, 1.58f));
+            var handle = Find("Handle");
+            Driver.Drag(handle, handle.transform.position, new Vector2(0f, 1.58f));
             Solved(3);
         }
 

@@ -280,6 +280,8 @@ namespace Game.Tests {
             Unsolved(30);
             Tap("Chain");
             Solved(30);
+            Tap("Chain");
+            Assert.False(Live<Collider2D>("Chain").enabled);
         }
     }
 }

@@ -92,21 +92,23 @@ namespace Game.Tests {
             var l = new Layout(43);
             var field = l.Add<Level043Field>("Field", 0f, 0f);
             field.shadowRenderer = l.Add<SpriteRenderer>("Shadow", 0f, 3f);
-            var golden = field.goldenBlock = l.Add<Level043Block>("Golden", field, 2 * 0.87f - 2.088f, 3 * 0.87f - 1.914f);
+            var golden = field.goldenBlock = l.Add<Level043Block>("Golden", field, -2.088f, 3 * 0.87f - 1.914f);
             golden.dragDirection = DragBehaviour.Direction.Horizontal;
-            golden.cellID = 20;
-            var blocker = l.Add<Level043Block>("Blocker", field, 4 * 0.87f - 2.088f, 3 * 0.87f - 1.914f);
+            golden.cellID = 18;
+            var blocker = l.Add<Level043Block>("Blocker", field, 2 * 0.87f - 2.088f, 3 * 0.87f - 1.914f);
             blocker.dragDirection = DragBehaviour.Direction.Vertical;
-            blocker.cellID = 22;
+            blocker.cellID = 20;
             field.blocks = new[] { golden, blocker };
             field.blocksColliders = new[] { golden.GetComponent<Collider2D>(), blocker.GetComponent<Collider2D>() };
             golden.size = blocker.size = 2;
             golden.field = blocker.field = field;
             l.Load();
+            var boxedIn = Live<Transform>("Golden").localPosition;
             Drag("Golden", 1.74f, 0f);
-            Assert.Equal(20, Live<Level043Block>("Golden").cellID);
+            Assert.Equal(18, Live<Level043Block>("Golden").cellID);
+            Assert.Equal(boxedIn.x, Live<Transform>("Golden").localPosition.x, 3);
             Drag("Blocker", 0f, -1.74f);
-            Drag("Golden", 1.74f, 0f);
+            Drag("Golden", 3.48f, 0f);
             Solved(43);
         }
 

@@ -84,9 +84,9 @@ namespace Game.Behaviours {
             position.z = 0f;
             return position;
         }
-        // Limits whose lowest value is not below the highest leave that axis free.
+        // Limits clamp the axis once they are set (not both zero, the lowest not above the highest); equal limits pin it.
         private float Limit(float value, Vector2 limits) {
-            return limits.x < limits.y ? Mathf.Clamp(value, limits.x, limits.y) : value;
+            return (limits.x != 0f || limits.y != 0f) && limits.x <= limits.y ? Mathf.Clamp(value, limits.x, limits.y) : value;
         }
 
         public enum Direction {

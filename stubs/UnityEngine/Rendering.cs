@@ -168,22 +168,24 @@ namespace UnityEngine {
             Rect a = WorldRect(), b = other.WorldRect();
             return a.x < b.x + b.width && b.x < a.x + a.width && a.y < b.y + b.height && b.y < a.y + a.height;
         }
+
+        public bool OverlapPoint(Vector2 point) {
+            var r = WorldRect();
+            return point.x >= r.x && point.x <= r.x + r.width && point.y >= r.y && point.y <= r.y + r.height;
+        }
     }
 
     public class BoxCollider2D : Collider2D {
         [SerializeField]
         private Vector2 m_Size = Vector2.one;
-        [SerializeField]
-        private Vector2 m_Offset;
 
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
-        public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
 
         /// <summary>The world-space box that holds the collider's corners.</summary>
         internal override Rect WorldRect() {
             float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
             for (var i = 0; i < 4; i++) {
-                var corner = new Vector3(m_Offset.x + (i % 2 == 0 ? -0.5f : 0.5f) * m_Size.x, m_Offset.y + (i < 2 ? -0.5f : 0.5f) * m_Size.y, 0f);
+                var corner = new Vector3((i % 2 == 0 ? -0.5f : 0.5f) * m_Size.x, (i < 2 ? -0.5f : 0.5f) * m_Size.y, 0f);
                 var p = transform.TransformPoint(corner);
                 minX = Mathf.Min(minX, p.x);
                 minY = Mathf.Min(minY, p.y);
@@ -191,11 +193,6 @@ namespace UnityEngine {
                 maxY = Mathf.Max(maxY, p.y);
             }
             return new Rect(minX, minY, maxX - minX, maxY - minY);
-        }
-
-        public bool OverlapPoint(Vector2 point) {
-            var r = WorldRect();
-            return point.x >= r.x && point.x <= r.x + r.width && point.y >= r.y && point.y <= r.y + r.height;
         }
     }
 

@@ -132,7 +132,7 @@ namespace UnityEngine {
         public static void PointerDown(GameObject target, Vector2 screenPosition, int pointerId = 0) {
             _pointerEvents.Add(() => {
                 _pointers.Remove(pointerId);
-                if (!Hittable(target)) {
+                if (!Hittable(target) || !Raycast(target, screenPosition)) {
                     return;
                 }
                 var pointer = new Pointer { target = target, data = new PointerEventData { position = screenPosition } };
@@ -182,6 +182,16 @@ namespace UnityEngine {
                 }
             }
             return false;
+        }
+
+        // The 2D raycast finds a world object only where the point lies on the screen and inside its collider.
+        private static bool Raycast(GameObject target, Vector2 screenPosition) {
+            var collider = target.GetComponent<Collider2D>();
+            if (collider == null || !collider.enabled) {
+                return true;
+            }
+            return screenPosition.x >= 0f && screenPosition.x <= Screen.width && screenPosition.y >= 0f && screenPosition.y <= Screen.height
+                && collider.OverlapPoint(Camera.main.ScreenToWorldPoint(screenPosition));
         }
 
         private static GameObject FindHandler<T>(GameObject target) {

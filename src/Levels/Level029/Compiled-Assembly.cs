@@ -149,8 +149,8 @@ namespace Game.Levels.Level030
                 .DOPunchPosition(Vector3.down, 0.4f, 0, 0.2f)
                 .OnComplete(() =>
                 {
-                    controller.ApplyInput();
                     _collider2D.enabled = true;
+                    controller.ApplyInput();
                 });
         }
     }
