@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using AppodealAds.Unity.Api;
 using Game.Host;
 using Game.Levels.Level001;
@@ -206,7 +207,7 @@ namespace Game.Tests {
             Assert.Equal(45, PlayerPrefs.GetInt("Game.RateLevel"));
             Load(45);
             Tap("RateDialog/Rate");
-            Assert.Contains("open url: market://details?id=com.belvero.doors_challenge2", Output.ToString());
+            Assert.Matches(@"open url: market://details\?id=[\w.]+\n", Output.ToString().Replace("\r", ""));
             Assert.Equal(1, PlayerPrefs.GetInt("Game.Rated"));
             Load(45);
             Assert.False(Shown("RateDialog"));
@@ -231,7 +232,7 @@ namespace Game.Tests {
         public void QuitDialogQuitsOrCloses() {
             Tap("Menu/MoreGames");
             Tap("Menu/Rate");
-            Assert.Contains("open url: \n", Output.ToString().Replace("\r", ""));
+            Assert.Equal(2, Regex.Matches(Output.ToString().Replace("\r", ""), "open url: \n").Count);
             Tap("Menu/Quit");
             Tap("QuitDialog/No");
             Assert.False(Shown("QuitDialog"));

@@ -82,7 +82,7 @@ namespace Game.Tests {
         [Fact]
         public void Level005() {
             var l = new Layout(5);
-            l.Add<Level005Picture>("Picture", 0f, 1f).scratches = Scene.Obj("Scratches", l.Level.transform);
+            l.Add<Level005Picture>("Picture", 0f, 1f).scratches = Hidden(Scene.Obj("Scratches", l.Level.transform));
             var key = l.Add<Entity>("Key", 0f, 1f);
             l.Add<Level005Lock>("Lock", 1.5f, 0f).entities = new[] { key };
             l.Load();

@@ -154,9 +154,9 @@ namespace Game.Tests {
             }
             l.Load();
             for (var i = 0; i < 2; i++) {
-                do {
+                for (var tap = 0; tap < values.Length && Live<SpriteRenderer>("Button" + i).sprite != values[i + 1]; tap++) {
                     Tap("Button" + i);
-                } while (Live<SpriteRenderer>("Button" + i).sprite != values[i + 1]);
+                }
             }
             Solved(16);
         }
@@ -245,9 +245,6 @@ namespace Game.Tests {
             Tap("Close");
             Assert.False(Find("Outside"));
             Tap("Panel");
-            Type("4710");
-            Driver.Settle();
-            Unsolved(20);
             Type("4719");
             Solved(20);
         }

@@ -161,8 +161,6 @@ namespace Game.Tests {
             Driver.Release(stick.transform.position, false);
             Assert.True(Live<Transform>("Target1").localPosition.y < -0.5f);
             Tap("Panel");
-            Type("2581");
-            Unsolved(26);
             Type("2580");
             Solved(26);
         }

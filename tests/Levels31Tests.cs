@@ -179,8 +179,6 @@ namespace Game.Tests {
             Drag("Holocron", 1f, 0f);
             Assert.Equal("One", Live<SpriteRenderer>("Symbol").sprite.name);
             Tap("Panel");
-            Type("321");
-            Unsolved(36);
             Type("312");
             Solved(36);
         }

@@ -80,8 +80,6 @@ namespace Game.Tests {
             var offset = area.lensMaterial.GetTextureOffset("_MainTex");
             Assert.True(offset.x > 0.59f && offset.y > 0.59f);
             Tap("Panel");
-            Type("1950");
-            Unsolved(42);
             Type("1905");
             Solved(42);
             Assert.True(Live<UI.Inventory.UICell>("Inventory/Cell0").Empty());

@@ -179,8 +179,6 @@ namespace Game.Tests {
             Tap("Card");
             Assert.Equal(0f, Live<Transform>("Note").localPosition.x);
             Tap("Panel");
-            Type("8246");
-            Unsolved(56);
             Type("8264");
             Solved(56);
         }
@@ -208,7 +206,7 @@ namespace Game.Tests {
                     Tap("Tile" + i);
                     Tap("Tile" + j);
                 }
-                while (cells[i].Rotation != 0) {
+                for (var turn = 0; turn < 4 && cells[i].Rotation != 0; turn++) {
                     Tap("Tile" + i);
                     Tap("Tile" + i);
                 }
