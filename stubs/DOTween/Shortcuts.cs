@@ -126,8 +126,8 @@ namespace DG.Tweening {
             return Tweens.Shake(target, duration, () => target.localScale, v => target.localScale = v, strength);
         }
 
-        public static int DOKill(this Component target, bool complete = false) {
-            return DOTween.Kill(target, complete);
+        public static int DOKill(this Component target) {
+            return DOTween.Kill(target);
         }
     }
 

@@ -38,20 +38,8 @@ namespace DG.Tweening {
             return _elapsed;
         }
 
-        public void Kill(bool complete = false) {
-            if (!_active) {
-                return;
-            }
+        public void Kill() {
             _active = false;
-            if (complete) {
-                if (!_started) {
-                    Startup();
-                }
-                Apply(1f);
-                if (_onComplete != null) {
-                    _onComplete();
-                }
-            }
         }
 
         internal void Update(float deltaTime) {
@@ -148,11 +136,11 @@ namespace DG.Tweening {
             Ensure();
         }
 
-        public static int Kill(object target, bool complete = false) {
+        public static int Kill(object target) {
             var count = 0;
             foreach (var tween in _tweens.ToArray()) {
                 if (tween._active && Equals(tween._target, target)) {
-                    tween.Kill(complete);
+                    tween.Kill();
                     count++;
                 }
             }

@@ -59,14 +59,6 @@ namespace UnityEngine {
             return Cloner.Instantiate(original, null, true);
         }
 
-        public static Object Instantiate(Object original, Transform parent) {
-            return Cloner.Instantiate(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace);
-        }
-
         public static T Instantiate<T>(T original) where T : Object {
             return (T) Cloner.Instantiate(original, null, true);
         }
@@ -97,8 +89,6 @@ namespace UnityEngine {
         internal readonly List<Component> _components = new List<Component>();
         internal Transform _transform;
         internal bool _activeSelf = true;
-
-        public GameObject() : this("New Game Object") {}
 
         public GameObject(string name, params Type[] components) {
             this.name = name;
@@ -180,10 +170,6 @@ namespace UnityEngine {
         public Transform transform { get { return _gameObject._transform; } }
 
         public override string name { get { return _gameObject.name; } set { if (_gameObject != null) { _gameObject.name = value; } } }
-
-        public Component GetComponent(Type type) {
-            return _gameObject.GetComponent(type);
-        }
 
         public T GetComponent<T>() {
             return _gameObject.GetComponent<T>();

@@ -60,8 +60,6 @@ namespace UnityEngine {
 
         public void SetFloat(string property, float value) { _properties[property] = value; }
         public float GetFloat(string property) { object value; return _properties.TryGetValue(property, out value) ? (float) value : 0f; }
-        public void SetTexture(string property, Texture value) { _properties[property] = value; }
-        public Texture GetTexture(string property) { object value; return _properties.TryGetValue(property, out value) ? (Texture) value : null; }
         public void SetTextureOffset(string property, Vector2 value) { _properties[property + "_ST"] = value; }
         public Vector2 GetTextureOffset(string property) { object value; return _properties.TryGetValue(property + "_ST", out value) ? (Vector2) value : Vector2.zero; }
     }
@@ -134,26 +132,16 @@ namespace UnityEngine {
     public class Animator : Behaviour {
         [SerializeField]
         private float m_Speed = 1f;
-        internal readonly List<string> _triggers = new List<string>();
-        internal bool _stopped;
 
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
-        public void SetTrigger(string name) {
-            _triggers.Add(name);
-        }
+        public void SetTrigger(string name) {}
 
-        public void Stop() {
-            _stopped = true;
-        }
+        public void Stop() {}
     }
 
     public class ParticleSystem : Component {
-        internal bool _playing;
-
-        public void Play() {
-            _playing = true;
-        }
+        public void Play() {}
     }
 
     public abstract class Collider2D : Behaviour {
@@ -177,7 +165,7 @@ namespace UnityEngine {
 
     public class BoxCollider2D : Collider2D {
         [SerializeField]
-        private Vector2 m_Size = Vector2.one;
+        private Vector2 m_Size = new Vector2(1f, 1f);
 
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
 

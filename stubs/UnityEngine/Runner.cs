@@ -177,7 +177,7 @@ namespace UnityEngine {
                 if (component is Collider2D collider && collider.enabled) {
                     return true;
                 }
-                if (component is Graphic graphic && graphic.enabled && graphic.raycastTarget) {
+                if (component is Graphic graphic && graphic.enabled) {
                     return true;
                 }
             }
@@ -551,11 +551,7 @@ namespace UnityEngine {
                 return Time.time >= coroutine._resumeAt - 1e-4f;
             }
             var operation = coroutine._waiting as AsyncOperation;
-            if (operation != null) {
-                return operation.isDone;
-            }
-            var other = coroutine._waiting as Coroutine;
-            return other == null || other._done;
+            return operation == null || operation.isDone;
         }
 
         // A trigger pair reports its first frame of overlap to both objects, as Unity's 2D physics does.

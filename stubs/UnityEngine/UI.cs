@@ -63,11 +63,6 @@ namespace UnityEngine.Events {
     public class UnityEvent {
         [SerializeField]
         private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-        private readonly List<UnityAction> _calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) {
-            _calls.Add(call);
-        }
 
         /// <summary>What the scene file would hold: a call to a method of a scene object.</summary>
         public void AddPersistentListener(UnityAction call) {
@@ -88,9 +83,6 @@ namespace UnityEngine.Events {
                     call.Invoke();
                 }
             }
-            foreach (var call in _calls.ToArray()) {
-                call();
-            }
         }
     }
 }
@@ -102,17 +94,13 @@ namespace UnityEngine.UI {
     public abstract class Graphic : MonoBehaviour {
         [SerializeField]
         private Color m_Color = Color.white;
-        [SerializeField]
-        private bool m_RaycastTarget = true;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         protected virtual void Awake() {}
         protected virtual void OnEnable() {}
         protected virtual void Start() {}
-        protected virtual void OnDisable() {}
         protected virtual void UpdateGeometry() {}
     }
 
