@@ -38,7 +38,7 @@ namespace Game {
             var keys = path.Split(new char[] { '/' });
             Transform root = null;
             for (var i = 0; i < keys.Length; i++) {
-                var localRoot = GameObject.Find(keys[i]);
+                var localRoot = GameObject.Find(string.Join("/", keys, 0, i + 1));
                 if (localRoot == null) {
                     localRoot = new GameObject(keys[i]);
                     if (root != null) {

@@ -174,9 +174,11 @@ namespace Game.Tests {
             controller.shieldsCombination = new[] { controller.shields[1], controller.shields[0], controller.shields[2] };
             l.Load();
             Tap("Shield0");
-            foreach (var i in new[] { 1, 0, 2 }) {
-                Tap("Shield" + i);
-            }
+            Tap("Shield1");
+            Tap("Shield0");
+            Click("Shield2");
+            Click("Shield1");
+            Driver.Settle();
             Solved(46);
         }
 

@@ -77,6 +77,8 @@ namespace Game.Tests {
             Driver.Drag(Find("Stack0"), new Vector2(-2f, 0.4f), new Vector2(2f, 0.4f));
             Assert.Equal(1, Live<Level052Stack>("Stack0").GetBlocksCount());
             Driver.Drag(Find("Stack0"), new Vector2(-2f, 0.4f), new Vector2(0f, 0.4f));
+            Driver.Drag(Find("Stack0"), new Vector2(-2f, 0.4f), new Vector2(2f, 0.4f));
+            Assert.Equal(0, Live<Level052Stack>("Stack0").GetBlocksCount());
             Unsolved(52);
             Driver.Drag(Find("Stack2"), new Vector2(2f, 0.4f), new Vector2(0f, 0.4f));
             Solved(52);

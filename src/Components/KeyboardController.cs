@@ -76,7 +76,7 @@ namespace Game.Components {
             OnPasswordUpdate();
         }
         public bool RemoveChar() {
-            if (_stringBuilder.Length > 0) {
+            if (!_locked && _stringBuilder.Length > 0) {
                 _stringBuilder.Remove(_stringBuilder.Length - 1, 1);
                 _currentPassword = _stringBuilder.ToString();
                 OnPasswordUpdate();

@@ -199,6 +199,7 @@ namespace Game.Managers {
         public void CompleteLevel(System.Action callback = null) {
             if (_currentLevelController == null) {
                 Debug.Log("Can't complete level (not loaded)");
+                return;
             }
             _currentLevelController.Open(callback);
             _currentLevelController.GetLevelData().Complete();

@@ -141,6 +141,9 @@ namespace Game.Managers {
                     AudioManager.Instance.FadeMainThemeIn();
                     break;
             }
+            if (callback != null) {
+                callback();
+            }
         }
 
         public void ShowDialog(UI.UIDialog.Type type) {
@@ -169,7 +172,7 @@ namespace Game.Managers {
             if (Input.GetKeyDown(KeyCode.Escape) && _state == State.IDLE) {
                 if (_currentDialog != null) {
                     HideDialog();
-                } else {
+                } else if (_currentScreen != null) {
                     switch (_currentScreen.type) {
                         case UIScreen.Type.Game:
                             ShowDialog(UI.UIDialog.Type.Pause);

@@ -153,9 +153,15 @@ namespace UnityEngine {
             return (T) (object) GetComponent(typeof(T));
         }
 
+        /// <summary>By name, or by a path "A/B" that names B under a parent A.</summary>
         public static GameObject Find(string name) {
+            var keys = name.Split('/');
             foreach (var obj in Runner.All()) {
-                if (obj.name == name && obj.activeInHierarchy) {
+                var i = keys.Length - 1;
+                for (var t = obj.transform; i >= 0 && t != null && t.name == keys[i]; t = t.parent) {
+                    i--;
+                }
+                if (i < 0 && obj.activeInHierarchy) {
                     return obj;
                 }
             }

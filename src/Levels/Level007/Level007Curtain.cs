@@ -36,14 +36,14 @@ namespace Game.Levels.Level007 {
                 currentScale = new Vector3 (Mathf.Clamp (_initialScale.x + (-_tapPosition.x + _camera.ScreenToWorldPoint (eventData.position).x), 0.4f, 1f), 1, 1);
             }
             _transform.localScale = currentScale;
+            var dif = Vector2.Distance (_previousPosition, _transform.localScale) * 50; // calculate speed of dragging and apply value
+            _previousPosition = _transform.localScale;
+            _dragSoundController.SetMoveSpeed (dif);
             if (_transform.localScale.x <= 0.5f) {
                 enabled = false;
                 _collider.enabled = false;
                 _transform.DOScaleX (0.3f, 1f);
             }
-            var dif = Vector2.Distance (_previousPosition, _transform.localScale) * 50; // calculate speed of dragging and apply value
-            _previousPosition = _transform.localScale;
-            _dragSoundController.SetMoveSpeed (dif);
         }
 
         public void OnPointerDown (PointerEventData eventData) {

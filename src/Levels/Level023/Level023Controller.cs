@@ -9,6 +9,7 @@ namespace Game.Levels.Level023
         private Level023Cell _selectedCell;
         public Level023Cell[] cells;
         public Transform fieldTransform;
+        private bool _isCompleted;
     
         public void SelectCell(Level023Cell cell)
         {
@@ -33,6 +34,10 @@ namespace Game.Levels.Level023
 
         public void Check()
         {
+            if (_isCompleted)
+            {
+                return;
+            }
             for (int i = 0; i < cells.Length; i++)
             {
                 if (!cells[i].Valid())
@@ -45,6 +50,7 @@ namespace Game.Levels.Level023
             {
                 cells[i].TurnOff();
             }
+            _isCompleted = true;
         
             AudioManager.Instance.PlaySound("Unlock");
             fieldTransform.DOLocalMoveY(10, 2).SetEase(Ease.InBack, 1.1f).SetDelay(0.5f).OnComplete(() =>

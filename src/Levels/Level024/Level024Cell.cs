@@ -19,6 +19,7 @@ namespace Game.Levels.Level024
         public SpriteRenderer sideSpriteRenderer;
         public Collider2D[] buttonsColliders;
         public Level024Controller controller;
+        private bool _disabled;
 
 
 
@@ -57,7 +58,7 @@ namespace Game.Levels.Level024
             Transform tempIcon = sideIcon;
             sideIcon = activeIcon;
             activeIcon = tempIcon;
-            SwitchButtonsState(true);
+            SwitchButtonsState(!_disabled);
 
             controller.CheckPuzzle();
         }
@@ -98,6 +99,7 @@ namespace Game.Levels.Level024
 
         public void Disable()
         {
+            _disabled = true;
             SwitchButtonsState(false);
 
             for (int i = 0; i < buttonsRenderers.Length; i++)

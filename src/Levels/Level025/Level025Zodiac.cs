@@ -35,7 +35,7 @@ namespace Game.Levels.Level025
         public int GetValue()
         {
             float eulerAngle = _transform.localRotation.eulerAngles.z;
-            return Mathf.RoundToInt(eulerAngle / 30);
+            return Mathf.RoundToInt(eulerAngle / 30) % 12;
         }
 
 

@@ -14,6 +14,10 @@ namespace Game.Levels.Level046
 
         public void EnterShield(Level046Shield shield)
         {
+            if (_shieldIndex == shieldsCombination.Length)
+            {
+                return;
+            }
             if (shieldsCombination[_shieldIndex].Equals(shield))
             {
                 _shieldIndex++;

@@ -62,7 +62,10 @@ namespace Game.Levels.Level047
                 pairs[i].buttonLeft.TurnOff();
                 pairs[i].buttonRight.TurnOff();
             }
-            _idleSoundController.Stop();
+            if (_idleSoundController != null)
+            {
+                _idleSoundController.Stop();
+            }
             AudioManager.Instance.PlaySound("Creak");
             baseLeft.DOLocalMoveX(-3, 1);
             baseRight.DOLocalMoveX(3, 1).OnComplete(() =>

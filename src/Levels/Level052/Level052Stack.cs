@@ -75,7 +75,8 @@ namespace Game.Levels.Level052
 		
 		public override void OnPointerDownEvent()
 		{
-			Level052Block block = this._blocks.Peek();
+			this.dragTarget = null;
+			Level052Block block = this._blocks.Count > 0 ? this._blocks.Peek() : null;
 
 			if (block != null)
 			{
