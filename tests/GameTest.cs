@@ -57,13 +57,6 @@ namespace Game.Tests {
             Driver.Tap(target);
         }
 
-        /// <summary>A press and release on the object, with no wait for what it starts.</summary>
-        protected static void Click(string name) {
-            var target = Driver.Find(name);
-            Driver.Press(target, target.transform.position);
-            Driver.Release(target.transform.position, true);
-        }
-
         /// <summary>Loads a level the way a level button does.</summary>
         public static void Load(int id) {
             EventsManager.Instance.TriggerEvent(new LoadLevelEvent { level = GameManager.Instance.GetLevelData(id) });

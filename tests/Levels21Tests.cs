@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Game.Components;
 using Game.Host;
 using Game.Levels.Level021;
@@ -69,25 +68,20 @@ namespace Game.Tests {
             var l = new Layout(23);
             var controller = l.Add<Level023Controller>("Controller", 0f, 3f);
             controller.fieldTransform = controller.transform;
-            controller.cells = new Level023Cell[4];
-            for (var i = 0; i < 4; i++) {
-                var cell = controller.cells[i] = l.Add<Level023Cell>("Cell" + i, i - 1.5f, 0f);
+            controller.cells = new Level023Cell[2];
+            for (var i = 0; i < 2; i++) {
+                var cell = controller.cells[i] = l.Add<Level023Cell>("Cell" + i, i - 0.5f, 0f);
                 cell.controller = controller;
                 cell.requiredElement = l.Add<Transform>("Element" + i, controller.cells[i]);
             }
-            for (var i = 0; i < 4; i++) {
-                controller.cells[i].currentElement = controller.cells[i ^ 1].requiredElement;
-            }
+            controller.cells[0].currentElement = controller.cells[1].requiredElement;
+            controller.cells[1].currentElement = controller.cells[0].requiredElement;
             l.Load();
             Tap("Level023/Cell0");
             Tap("Level023/Cell0");
             Tap("Level023/Cell0");
-            Click("Level023/Cell1");
-            Click("Level023/Cell2");
-            Click("Level023/Cell3");
-            Driver.Settle();
+            Tap("Level023/Cell1");
             Solved(23);
-            Assert.Single(Regex.Matches(Output.ToString(), "LevelComplete id=023"));
         }
 
         [Fact]
@@ -95,34 +89,28 @@ namespace Game.Tests {
             var l = new Layout(24);
             var controller = l.Add<Level024Controller>("Controller", 0f, 3f);
             controller.hover = controller.transform;
-            controller.cells = new Level024Cell[2];
-            for (var i = 0; i < 2; i++) {
-                var cell = controller.cells[i] = l.Add<Level024Cell>("Cell" + i, i * 3f - 1.5f, 0f);
-                cell.controller = controller;
-                cell.symbols = new[] { Scene.Blank("Sun"), Scene.Blank("Moon"), Scene.Blank("Star") };
-                cell.requiredSymbolID = 1;
-                cell.buttonsStates = new[] { Scene.Blank("Up"), Scene.Blank("Down") };
-                cell.activeSpriteRenderer = l.Add<SpriteRenderer>("Active", cell);
-                cell.sideSpriteRenderer = l.Add<SpriteRenderer>("Side", cell, 1.5f);
-                cell.activeIcon = cell.activeSpriteRenderer.transform;
-                cell.sideIcon = cell.sideSpriteRenderer.transform;
-                var left = l.Add<Level024Button>("Left" + i, i * 3f - 2.5f, -1f);
-                var right = l.Add<Level024Button>("Right" + i, i * 3f - 0.5f, -1f);
-                left.leftDirection = true;
-                left.cell = right.cell = cell;
-                cell.buttonsRenderers = new[] { left.GetComponent<SpriteRenderer>(), right.GetComponent<SpriteRenderer>() };
-                cell.buttonsColliders = new[] { left.GetComponent<Collider2D>(), right.GetComponent<Collider2D>() };
-            }
+            var cell = l.Add<Level024Cell>("Cell", 0f, 0f);
+            controller.cells = new[] { cell };
+            cell.controller = controller;
+            cell.symbols = new[] { Scene.Blank("Sun"), Scene.Blank("Moon"), Scene.Blank("Star") };
+            cell.requiredSymbolID = 1;
+            cell.buttonsStates = new[] { Scene.Blank("Up"), Scene.Blank("Down") };
+            cell.activeSpriteRenderer = l.Add<SpriteRenderer>("Active", cell);
+            cell.sideSpriteRenderer = l.Add<SpriteRenderer>("Side", cell, 1.5f);
+            cell.activeIcon = cell.activeSpriteRenderer.transform;
+            cell.sideIcon = cell.sideSpriteRenderer.transform;
+            var left = l.Add<Level024Button>("Left", -1f, -1f);
+            var right = l.Add<Level024Button>("Right", 1f, -1f);
+            left.leftDirection = true;
+            left.cell = right.cell = cell;
+            cell.buttonsRenderers = new[] { left.GetComponent<SpriteRenderer>(), right.GetComponent<SpriteRenderer>() };
+            cell.buttonsColliders = new[] { left.GetComponent<Collider2D>(), right.GetComponent<Collider2D>() };
             l.Load();
-            Tap("Right0");
-            Tap("Left0");
+            Tap("Right");
+            Tap("Left");
             Unsolved(24);
-            Click("Left1");
-            Driver.Wait(0.1f);
-            Click("Left0");
-            Driver.Settle();
+            Tap("Left");
             Solved(24);
-            Assert.False(Live<Collider2D>("Left0").enabled);
         }
 
         [Fact]

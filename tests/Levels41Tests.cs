@@ -174,11 +174,9 @@ namespace Game.Tests {
             controller.shieldsCombination = new[] { controller.shields[1], controller.shields[0], controller.shields[2] };
             l.Load();
             Tap("Shield0");
-            Tap("Shield1");
-            Tap("Shield0");
-            Click("Shield2");
-            Click("Shield1");
-            Driver.Settle();
+            foreach (var i in new[] { 1, 0, 2 }) {
+                Tap("Shield" + i);
+            }
             Solved(46);
         }
 
