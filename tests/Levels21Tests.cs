@@ -13,9 +13,6 @@ using Game.Levels.Level030;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Layout;
-using Level022Button = Game.Levels.Level022.Level021Button;
-using Level022Controller = Game.Levels.Level022.Level021Controller;
-using Level021Controller = Game.Levels.Level021.Level021Controller;
 
 namespace Game.Tests {
     /// <summary>Job 17, levels 21-30.</summary>

@@ -3,12 +3,12 @@ using UnityEngine;
 
 namespace Game.Levels.Level022
 {
-    public class Level021Controller : MonoBehaviour
+    public class Level022Controller : MonoBehaviour
     {
-        public Level021Button[] sequence;
+        public Level022Button[] sequence;
         private int _currentButtonID;
 
-        public void EnterButton(Level021Button button)
+        public void EnterButton(Level022Button button)
         {
             AudioManager.Instance.PlaySound("Button");
 

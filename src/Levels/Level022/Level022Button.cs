@@ -4,12 +4,12 @@ using UnityEngine.EventSystems;
 
 namespace Game.Levels.Level022
 {
-    public class Level021Button : MonoBehaviour, IPointerClickHandler
+    public class Level022Button : MonoBehaviour, IPointerClickHandler
     {
         public Color colorOn;
         public Color colorOff;
 
-        public Level021Controller controller;
+        public Level022Controller controller;
         private SpriteRenderer _renderer2d;
         private Collider2D _collider2d;
 
