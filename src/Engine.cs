@@ -28,7 +28,7 @@ namespace Game {
                 if (elements[i].path.Length > 0) {
                     container = GetContainer(elements[i].path);
                 }
-                var element = (GameObject) Instantiate(elements[i].prefab, container, false);
+                var element = Instantiate(elements[i].prefab, container, false);
                 element.name = element.name.Substring(0, element.name.Length - "(Clone)".Length);
             }
             EventsManager.Instance.TriggerEvent(new LoadingCompleteEvent());

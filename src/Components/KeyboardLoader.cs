@@ -6,7 +6,7 @@ namespace Game.Components {
         public string validPassword;
 
         private void Awake() {
-            var keyboard = (GameObject) Instantiate(prefab, transform.parent);
+            var keyboard = Instantiate(prefab, transform.parent);
             keyboard.GetComponent<KeyboardController>().validPassword = validPassword;
             keyboard.transform.localPosition = new Vector3(0f, 15f, -5f);
         }

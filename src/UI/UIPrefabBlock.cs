@@ -12,7 +12,7 @@ namespace Game.UI
 		/// </summary>
 		private void Awake()
 		{
-			var obj = Instantiate(prefab, gameObject.transform.parent, false);
+			Instantiate(prefab, gameObject.transform.parent, false);
 			
 			Destroy(gameObject);
 		}

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 namespace Game.Levels.Level029
@@ -107,7 +108,7 @@ namespace Game.Levels.Level029
                 WaterColor result = Mix(waterColor, bottle.waterColor);
                 waterColor = result;
 
-                DG.Tweening.ShortcutExtensions43.DOColor(_renderer, GetColorByWaterCode(waterColor), 0.3f);
+                _renderer.DOColor(GetColorByWaterCode(waterColor), 0.3f);
             }
         }
         

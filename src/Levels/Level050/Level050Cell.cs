@@ -47,9 +47,9 @@ namespace Game.Levels.Level050
 			}
 			else
 			{
-				float num = 0.3f;
+				float duration = 0.3f;
 				this.minigame.Lock();
-				this.ball.transform.DOPunchScale(Vector3.one / 2f, num, 10, 1f).OnComplete(delegate
+				this.ball.transform.DOPunchScale(Vector3.one / 2f, duration, 10, 1f).OnComplete(delegate
 				{
 					this.minigame.CheckPuzzle();
 					this.minigame.Unlock();
@@ -61,14 +61,14 @@ namespace Game.Levels.Level050
 					if (this.aroundCells[i - 1].ball != null)
 					{
 						this.aroundCells[i - 1].ball.transform.SetParent(this.aroundCells[i - 1].transform);
-						this.aroundCells[i - 1].ball.transform.DOLocalMove(Vector3.zero, num, false);
+						this.aroundCells[i - 1].ball.transform.DOLocalMove(Vector3.zero, duration, false);
 					}
 				}
 				this.aroundCells[this.aroundCells.Length - 1].ball = ball;
 				if (ball != null)
 				{
 					this.aroundCells[this.aroundCells.Length - 1].ball.transform.SetParent(this.aroundCells[this.aroundCells.Length - 1].transform);
-					this.aroundCells[this.aroundCells.Length - 1].ball.transform.DOLocalMove(Vector3.zero, num, false);
+					this.aroundCells[this.aroundCells.Length - 1].ball.transform.DOLocalMove(Vector3.zero, duration, false);
 				}
 				AudioManager.Instance.PlaySound("Switch");
 			}

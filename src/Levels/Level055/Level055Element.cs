@@ -54,7 +54,7 @@ namespace Game.Levels.Level055
 		
 		public bool CanLinkWith(ElementLink link)
 		{
-			Level055Cell.Direction directionY = (Level055Cell.Direction)(int)Mathf.Repeat((float)(link.direction + 3), 6f);
+			Level055Cell.Direction directionY = (Level055Cell.Direction)Mathf.Repeat((float)(link.direction + 3), 6f);
 
 			for (int i = 0; i < this.links.Length; i++)
 			{

@@ -13,7 +13,7 @@ namespace Game.UI.Dialogs {
         public override void Awake() {
             List<LevelData> levels = GameManager.Instance.levels;
             for (int i = 0; i < GameManager.Instance.maxLevelId; ++i) {
-                var obj = (GameObject) Instantiate(levelButtonPrefab, levelButtonsContainer, false);
+                var obj = Instantiate(levelButtonPrefab, levelButtonsContainer, false);
                 obj.GetComponent<UILevelButton>().Load(levels[i]);
             }
             base.Awake();
