@@ -154,9 +154,10 @@ namespace Game.Tests {
             }
             l.Load();
             for (var i = 0; i < 2; i++) {
-                for (var tap = 0; tap < values.Length && Live<SpriteRenderer>("Button" + i).sprite != values[i + 1]; tap++) {
+                var taps = 0;
+                do {
                     Tap("Button" + i);
-                }
+                } while (++taps < values.Length && Live<SpriteRenderer>("Button" + i).sprite != values[i + 1]);
             }
             Solved(16);
         }
