@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests {
-    /// <summary>Job 16: the small components, each on the main scene.</summary>
+    /// <summary>The small components, each on the main scene.</summary>
     public class ComponentTests : GameTest {
         [Fact]
         public void CameraStretchesShowsFramesAndTakesScreenshots() {

@@ -8,7 +8,7 @@ using Xunit;
 using LevelState = Game.Data.LevelData.State;
 
 namespace Game.Tests {
-    /// <summary>Jobs 1-13: the menu, the dialogs and the level loop, played from the start.</summary>
+    /// <summary>The menu, the dialogs and the level loop, played from the start.</summary>
     public class GameTests : GameTest {
         private static bool Shown(string name) {
             return Find(name) != null;

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 namespace Game.Tests {
-    /// <summary>Jobs 14 and 15: the inventory and the code keyboard, on small layouts loaded as levels.</summary>
+    /// <summary>The inventory and the code keyboard, on small layouts loaded as levels.</summary>
     public class InventoryTests : GameTest {
         private static UICell Cell(int index) {
             return Layout.Live<UICell>("Inventory/Cell" + index);

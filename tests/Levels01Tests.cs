@@ -15,7 +15,7 @@ using Xunit;
 using static Game.Tests.Layout;
 
 namespace Game.Tests {
-    /// <summary>Job 17, levels 1-10: each built as its prefab would hold it and solved by its input.</summary>
+    /// <summary>Levels 1-10: each built as its prefab would hold it and solved by its input.</summary>
     public class Levels01Tests : GameTest {
         [Fact]
         public void Level001() {

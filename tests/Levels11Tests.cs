@@ -18,7 +18,7 @@ using Xunit;
 using static Game.Tests.Layout;
 
 namespace Game.Tests {
-    /// <summary>Job 17, levels 11-20.</summary>
+    /// <summary>Levels 11-20.</summary>
     public class Levels11Tests : GameTest {
         /// <summary>A key that the lock takes, as the levels whose scripts never complete them hold.</summary>
         private static Entity KeyAndLock(Layout l, Transform keyParent) {

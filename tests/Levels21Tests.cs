@@ -15,7 +15,7 @@ using Xunit;
 using static Game.Tests.Layout;
 
 namespace Game.Tests {
-    /// <summary>Job 17, levels 21-30.</summary>
+    /// <summary>Levels 21-30.</summary>
     public class Levels21Tests : GameTest {
         [Fact]
         public void Level021() {

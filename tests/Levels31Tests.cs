@@ -18,7 +18,7 @@ using static Game.Tests.Layout;
 using Direction = Game.Levels.Level040.Level040Cell.Direction;
 
 namespace Game.Tests {
-    /// <summary>Job 17, levels 31-36 and 38-40 (37 has no scripts of its own).</summary>
+    /// <summary>Levels 31-36 and 38-40 (37 has no scripts of its own).</summary>
     public class Levels31Tests : GameTest {
         [Fact]
         public void Level031() {

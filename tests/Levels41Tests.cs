@@ -18,7 +18,7 @@ using Xunit;
 using static Game.Tests.Layout;
 
 namespace Game.Tests {
-    /// <summary>Job 17, levels 41-50.</summary>
+    /// <summary>Levels 41-50.</summary>
     public class Levels41Tests : GameTest {
         [Fact]
         public void Level041() {

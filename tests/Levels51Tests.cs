@@ -17,7 +17,7 @@ using Xunit;
 using static Game.Tests.Layout;
 
 namespace Game.Tests {
-    /// <summary>Job 17, levels 51-58 and 60 (59 has no scripts of its own).</summary>
+    /// <summary>Levels 51-58 and 60 (59 has no scripts of its own).</summary>
     public class Levels51Tests : GameTest {
         [Fact]
         public void Level051() {
